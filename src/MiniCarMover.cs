@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the mini traffic car along its local up axis at the "speed3" setting.
+/// </summary>
+public class MiniCarMover : MonoBehaviour {
+    public float speed3;
+   // Use this for initialization
+    void Start () {
+        speed3 = PlayerPrefs.GetFloat("speed3");
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        // Read every frame, so any change to the setting applies to cars already on the road.
+        speed3 = PlayerPrefs.GetFloat("speed3");
+        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed3 * Time.deltaTime);
+    }
+}

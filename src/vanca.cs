@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the van traffic car along its local up axis at the "speed8" setting.
+/// </summary>
+public class vanca : MonoBehaviour {
+    public float speed8;
+    // Use this for initialization
+    void Start () {
+        speed8 = PlayerPrefs.GetFloat("speed8");
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        // Read every frame, so any change to the setting applies to cars already on the road.
+        speed8 = PlayerPrefs.GetFloat("speed8");
+        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed8 * Time.deltaTime);
+    }
+}
