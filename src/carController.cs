@@ -41,9 +41,8 @@ public class carController : MonoBehaviour
         PlayerPrefs.SetFloat("speed8", 2f);
         scale1 = new Vector3(0.8f, 0.6f, 1f);
         scale2 = new Vector3(1.8f, 1.6f, 1f);
-        // "setcar" is 1-based; a saved value of 0 or one above carsss.Length throws on the index
-        // below.
-        int Setcar = PlayerPrefs.GetInt("setcar");
+        // "setcar" is 1-based; unset, it means car 1, as in the menu.
+        int Setcar = PlayerPrefs.GetInt("setcar", 1);
         GetComponent<SpriteRenderer>().sprite = carsss[Setcar - 1];
 
         // Cars 3 to 5 use the large rest scale and a resized collider; the others keep the
