@@ -16,6 +16,7 @@ public class Destroyer : MonoBehaviour {
     public int cars;
     private bool gameOver;
     private int jump = 1;
+    private int checkedCars;
 
   
     void Start()
@@ -38,8 +39,10 @@ public class Destroyer : MonoBehaviour {
     void Update()
     {
 
-        // These checks run every frame while the count sits at a threshold. The blocks at 50 and
-        // 100 assign fixed values, so repeating them changes nothing.
+        // Each count is checked on the first frame it is seen only, so the increases below apply
+        // once at each threshold.
+        if (cars == checkedCars) return;
+        checkedCars = cars;
         if (cars == 50)
         {
             trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
@@ -81,8 +84,7 @@ public class Destroyer : MonoBehaviour {
         if (cars == 200)
         {
             trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            // This block adds to speed instead of assigning it. The increase repeats on every
-            // frame the count stays at 200.
+            // This block adds to speed instead of assigning it.
             speed.speed = speed.speed + 0.004f;
             CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
             delay.delayTimer = 4.5F;
@@ -95,8 +97,7 @@ public class Destroyer : MonoBehaviour {
             PlayerPrefs.SetFloat("speed7", 3.2F);
             PlayerPrefs.SetFloat("speed8", 2.3F);
         }
-        // Matches only 501, and the speed increase repeats each frame the count stays there. The
-        // later ranges work the same way at 1001, 1501, 2501 and 5001.
+        // Matches only 501. The later ranges work the same way at 1001, 1501, 2501 and 5001.
         if (cars > 500 && cars < 502)
         {
             trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;

@@ -257,7 +257,9 @@ public class carController : MonoBehaviour
         // check.
         if (col.gameObject.name == "jump(Clone)")
         {
-            // Straighten the car first so a jump started during an oil spin doesn't keep the tilt.
+            // Stop the oil spin and straighten the car first so a jump started during it doesn't
+            // keep the tilt.
+            StopCoroutine("oilrot");
             GetComponent<Rigidbody2D>().rotation = 0;
             GetComponent<Rigidbody2D>().freezeRotation = true;
 

@@ -223,7 +223,12 @@ namespace UnityEngine
         public void StartCoroutine(string methodName)
         {
             if (Host.Call(this, methodName) is IEnumerator routine)
-                Host.Step(new Host.Routine { owner = this, routine = routine });
+                Host.Step(new Host.Routine { owner = this, routine = routine, method = methodName });
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Host.routines.RemoveAll(r => r.owner == this && r.method == methodName);
         }
     }
 
@@ -294,13 +299,14 @@ namespace UnityEngine
         internal static double clock;
         /// <summary>Set by Application.Quit: the host's run ends.</summary>
         public static bool quit;
-        static readonly List<Routine> routines = new List<Routine>();
+        internal static readonly List<Routine> routines = new List<Routine>();
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
         internal class Routine
         {
             public MonoBehaviour owner;
             public IEnumerator routine;
+            public string method;
             public double resume;
         }
 

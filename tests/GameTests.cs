@@ -253,6 +253,9 @@ public class GameTests
         Assert.Equal(4.7f, spawner.delayTimer);
         Assert.Equal(2.7f, PlayerPrefs.GetFloat("speed1"));
         Assert.False(spawner.yess);
+        destroyer.cars = 501;
+        Type("wait 0.1");
+        Assert.Equal(1f, Find<trackMove>().speed, 4);
     }
 
     [Fact]
