@@ -16,7 +16,7 @@ public class CarSpawner : MonoBehaviour {
     private int carNo2;
     private int carNo3;
     private int carNo4;
-    int deac;
+    int emptyLane;
     /// <summary>
     /// Seconds between waves. Destroyer lowers it as the score rises. It is read only when the
     /// timer is reset, so a change applies from the next wave.
@@ -51,10 +51,10 @@ public class CarSpawner : MonoBehaviour {
         // frames.
         if (timer <= 0)
         {
-            // The integer Random.Range excludes its upper bound, so deac is 0 to 3. It picks which
-            // lane stays empty: 0 leaves -1.87, 1 leaves -0.78, 2 leaves 0.3, 3 leaves 1.38.
-            deac = Random.Range(0, 4);
-            if (deac == 0)
+            // The integer Random.Range excludes its upper bound, so emptyLane is 0 to 3: 0 leaves
+            // -1.87 empty, 1 leaves -0.78, 2 leaves 0.3, 3 leaves 1.38.
+            emptyLane = Random.Range(0, 4);
+            if (emptyLane == 0)
             {
                 // The y values differ within a wave so the three cars are staggered rather than
                 // side by side.
@@ -63,8 +63,6 @@ public class CarSpawner : MonoBehaviour {
                 carNo2 = Random.Range(0, 8);
                 if (!yess)
                 {
-                    float rate = PlayerPrefs.GetFloat("score");
-                    
                 }
                 else
                 {
@@ -128,7 +126,7 @@ public class CarSpawner : MonoBehaviour {
                 // wave every frame.
                 timer = delayTimer;
             }
-            else if (deac == 1)
+            else if (emptyLane == 1)
             {
                 //-1.87     -0.78        1.38
                 Vector3 tempPos = new Vector3(-1.87f, 6f, 0f);
@@ -191,7 +189,7 @@ public class CarSpawner : MonoBehaviour {
 
                 timer = delayTimer;
             }
-            else if (deac == 2)
+            else if (emptyLane == 2)
             {
                 Vector3 tempPos = new Vector3(-1.87f, 8f, 0f);
                 carNo = Random.Range(0, 8);
@@ -252,7 +250,7 @@ public class CarSpawner : MonoBehaviour {
                 Instantiate(cars[carNo4], tempPos3, transform.rotation);
                 timer = delayTimer;
             }
-            else if (deac == 3)
+            else if (emptyLane == 3)
             {
                 Vector3 tempPos = new Vector3(-1.87f, 9f, 0f);
                 carNo = Random.Range(0, 8);
