@@ -230,7 +230,7 @@ public class carController : MonoBehaviour
     /// <summary>
     /// The 0.3 s delay leaves the crash sprite on screen before the car is hidden.
     /// </summary>
-    IEnumerator crasssh()
+    IEnumerator hideAfterCrash()
     {
         yield return new WaitForSeconds(0.3f);
         gameObject.SetActive(false);
@@ -280,14 +280,14 @@ public class carController : MonoBehaviour
             
               // Only crashes at rest scale; inside the jump the scale differs and the hit is
               // ignored.
-              if ((transform.localScale == scale1 || transform.localScale == scale2))
+              if (transform.localScale == scale1 || transform.localScale == scale2)
                     {
                 // The crash sprite is picked from indices 0 to 3, so cras needs at least four
                 // entries.
                 int randomInt = Random.Range(0, 4);
                 GetComponent<SpriteRenderer>().sprite = cras[randomInt];
 
-                StartCoroutine("crasssh");
+                StartCoroutine("hideAfterCrash");
                 if (PlayerPrefs.GetInt("Sound") == 1)
                 {
                     crash.Play();
