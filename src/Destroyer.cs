@@ -45,11 +45,11 @@ public class Destroyer : MonoBehaviour {
         checkedCars = cars;
         if (cars == 50)
         {
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            speed.speed = 0.6F;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
+            track.speed = 0.6F;
 
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.delayTimer = 4.8F;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.delayTimer = 4.8F;
 
             // The movers reread speed1 to speed8 every frame, so new values also affect cars
             // already on the road.
@@ -65,11 +65,11 @@ public class Destroyer : MonoBehaviour {
         }
         if (cars == 100)
         {
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.changeyes();
-            delay.delayTimer = 4.7F;
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            speed.speed = 0.7F;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.changeyes();
+            spawner.delayTimer = 4.7F;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
+            track.speed = 0.7F;
 
             PlayerPrefs.SetFloat("speed1", 2.7F);
             PlayerPrefs.SetFloat("speed2", 2.9F);
@@ -83,11 +83,11 @@ public class Destroyer : MonoBehaviour {
         }
         if (cars == 200)
         {
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
             // This block adds to speed instead of assigning it.
-            speed.speed = speed.speed + 0.004f;
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.delayTimer = 4.5F;
+            track.speed = track.speed + 0.004f;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.delayTimer = 4.5F;
             PlayerPrefs.SetFloat("speed1", 2.8F);
             PlayerPrefs.SetFloat("speed2", 3F);
             PlayerPrefs.SetFloat("speed3", 3.3F);
@@ -100,10 +100,10 @@ public class Destroyer : MonoBehaviour {
         // Matches only 501. The later ranges work the same way at 1001, 1501, 2501 and 5001.
         if (cars > 500 && cars < 502)
         {
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            speed.speed = speed.speed + 0.3f;
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.delayTimer = 4.3F;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
+            track.speed = track.speed + 0.3f;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.delayTimer = 4.3F;
             PlayerPrefs.SetFloat("speed1", 2.9F);
             PlayerPrefs.SetFloat("speed2", 3.1F);
             PlayerPrefs.SetFloat("speed3", 3.4F);
@@ -115,10 +115,10 @@ public class Destroyer : MonoBehaviour {
         }
         if (cars > 1000 && cars < 1002)
         {
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            speed.speed = speed.speed + 0.4f;
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.delayTimer = 4.1F;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
+            track.speed = track.speed + 0.4f;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.delayTimer = 4.1F;
             PlayerPrefs.SetFloat("speed1", 3.1F);
             PlayerPrefs.SetFloat("speed2", 3.3F);
             PlayerPrefs.SetFloat("speed3", 3.6F);
@@ -130,10 +130,10 @@ public class Destroyer : MonoBehaviour {
         }
         if (cars > 1500 && cars < 1502)
         {
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            speed.speed = speed.speed + 0.5f;
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.delayTimer = 4F;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
+            track.speed = track.speed + 0.5f;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.delayTimer = 4F;
             PlayerPrefs.SetFloat("speed1", 3.3F);
             PlayerPrefs.SetFloat("speed2", 3.5F);
             PlayerPrefs.SetFloat("speed3", 3.8F);
@@ -145,10 +145,10 @@ public class Destroyer : MonoBehaviour {
         }
         if (cars > 2500 && cars < 2502)
         {
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            speed.speed = speed.speed + 0.6f;
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.delayTimer = 3.8F;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
+            track.speed = track.speed + 0.6f;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.delayTimer = 3.8F;
             PlayerPrefs.SetFloat("speed1", 3.5F);
             PlayerPrefs.SetFloat("speed2", 3.7F);
             PlayerPrefs.SetFloat("speed3", 4F);
@@ -160,10 +160,10 @@ public class Destroyer : MonoBehaviour {
         }
         if (cars > 5000 && cars < 5002)
         {
-            trackMove speed = FindObjectOfType(typeof(trackMove)) as trackMove;
-            speed.speed = speed.speed + 0.7f;
-            CarSpawner delay = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
-            delay.delayTimer = 3.6F;
+            trackMove track = FindObjectOfType(typeof(trackMove)) as trackMove;
+            track.speed = track.speed + 0.7f;
+            CarSpawner spawner = FindObjectOfType(typeof(CarSpawner)) as CarSpawner;
+            spawner.delayTimer = 3.6F;
             PlayerPrefs.SetFloat("speed1", 3.7F);
             PlayerPrefs.SetFloat("speed2", 3.9F);
             PlayerPrefs.SetFloat("speed3", 4.2F);
@@ -236,14 +236,13 @@ public class Destroyer : MonoBehaviour {
             GameObj[6].SetActive(true);
             GameObj[7].SetActive(true);
             GameObj[8].SetActive(true);
-            float score;
-            score = PlayerPrefs.GetFloat("score");
-            if (cars > score)
+            float bestScore = PlayerPrefs.GetFloat("score");
+            if (cars > bestScore)
             {
                 PlayerPrefs.SetFloat("score", cars);
             }
             cursc.text = cars.ToString();
-            best.text = score.ToString();
+            best.text = bestScore.ToString();
 
         }
 
