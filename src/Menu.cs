@@ -34,20 +34,20 @@ public class Menu : MonoBehaviour {
         {
             menuAudio.Play();
             menuAudio.volume = 1f;
-            soun.GetComponent<Toggle>().isOn = true;
+            soun.isOn = true;
         }
         else
         {
             menuAudio.volume = 0f;
-            soun.GetComponent<Toggle>().isOn = false;
+            soun.isOn = false;
         }
         if (PlayerPrefs.GetInt("vib") == 1)
         {
-            vibrationToggle.GetComponent<Toggle>().isOn = true; 
+            vibrationToggle.isOn = true;
         }
         else
         {
-            vibrationToggle.GetComponent<Toggle>().isOn = false;
+            vibrationToggle.isOn = false;
         }
 
         // An unset "setcar" reads as 0 and falls through to car 1. Values 1 to 6 map to cars[0] to
