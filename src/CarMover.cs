@@ -13,6 +13,6 @@ public class CarMover : MonoBehaviour {
     {
         // An unset "speed2" reads 0, so the car stands still.
         speed2 = PlayerPrefs.GetFloat("speed2");
-        transform.Translate(new Vector3(0, 1, 0) * speed2 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed2 * Time.deltaTime);
     }
 }

@@ -14,6 +14,6 @@ public class F1CarMover : MonoBehaviour {
 	void Update () {
         // Read every frame, so any change to the setting applies to cars already on the road.
         speed5 = PlayerPrefs.GetFloat("speed5");
-        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed5 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed5 * Time.deltaTime);
     }
 }

@@ -14,6 +14,6 @@ public class MiniCarMover : MonoBehaviour {
 	void Update () {
         // Read every frame, so any change to the setting applies to cars already on the road.
         speed3 = PlayerPrefs.GetFloat("speed3");
-        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed3 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed3 * Time.deltaTime);
     }
 }

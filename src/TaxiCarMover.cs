@@ -14,6 +14,6 @@ public class TaxiCarMover : MonoBehaviour {
 	void Update () {
         // Read every frame, so any change to the setting applies to cars already on the road.
         speed4 = PlayerPrefs.GetFloat("speed4");
-        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed4 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed4 * Time.deltaTime);
     }
 }

@@ -13,6 +13,6 @@ public class ambul : MonoBehaviour {
     {
         // Reread every frame, so Destroyer's changes apply while the car moves.
         speed1 = PlayerPrefs.GetFloat("speed1");
-        transform.Translate(new Vector3(0, 1, 0) * speed1 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed1 * Time.deltaTime);
     }
 }

@@ -9,6 +9,6 @@ public class oilscr : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed * Time.deltaTime);
+        transform.Translate(Vector3.up * speed * Time.deltaTime);
     }
 }

@@ -14,6 +14,6 @@ public class polcar : MonoBehaviour {
 	void Update () {
         // Read every frame, so any change to the setting applies to cars already on the road.
         speed6 = PlayerPrefs.GetFloat("speed6");
-        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed6 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed6 * Time.deltaTime);
     }
 }

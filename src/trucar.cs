@@ -14,6 +14,6 @@ public class trucar : MonoBehaviour {
 	void Update () {
         // Read every frame, so any change to the setting applies to cars already on the road.
         speed7 = PlayerPrefs.GetFloat("speed7");
-        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed7 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed7 * Time.deltaTime);
     }
 }

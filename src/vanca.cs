@@ -14,6 +14,6 @@ public class vanca : MonoBehaviour {
 	void Update () {
         // Read every frame, so any change to the setting applies to cars already on the road.
         speed8 = PlayerPrefs.GetFloat("speed8");
-        transform.Translate(new Vector3(0.0f, 1.0f, 0.0f) * speed8 * Time.deltaTime);
+        transform.Translate(Vector3.up * speed8 * Time.deltaTime);
     }
 }
